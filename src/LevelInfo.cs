@@ -148,6 +148,7 @@ public class LevelInfo : MonoBehaviour
 	}
 	public void Call_XRayMode(bool _isActive)
 	{
+		GameManager._instance.mb_XRayOn = _isActive;
 	}
 	
 	

@@ -105,6 +105,14 @@ public class MenuHandler : MonoBehaviour {
 	}
 	void CheckSignInState()
 	{
+		if(AdManager.instance && AdManager.instance.IsSignedIn ())
+		{
+			OnSignedInResponse ();
+		}
+		else
+		{
+			OnSignedOutResponse ();
+		}
 	}
 	#endregion
 	#region Button_Logic
@@ -191,6 +199,7 @@ public class MenuHandler : MonoBehaviour {
 		public IEnumerator Enable_UIObj(int ID)
 	{
 		yield return new WaitForSeconds (0);
+		mi_PageID = ID;
 		for (int i =0; i < mg_UIObjs.Length; i++)
 		{
 			mg_UIObjs [i].GetComponent <PageAnimHandler>().Call_TweenOut();
