@@ -104,7 +104,7 @@ public static class Host
 		string[] parts = call.Substring (call.IndexOf (':') + 1).Split ('.');
 		Type type = parts.Length == 2 ? typeof (GameManager).Assembly.GetType (parts[0]) : null;
 		if (type == null) return false;
-		Component target = Engine.Objects.Where (go => objectName == null || go.name == objectName)
+		Component target = Engine.Objects.Where (go => objectName == null || go.name == objectName || go.transform.parent && go.transform.parent.name == objectName)
 			.OrderBy (go => go.activeInHierarchy ? 0 : 1).Select (go => go.GetComponent (type)).FirstOrDefault (c => c);
 		MethodInfo method = type.GetMethods ().FirstOrDefault (m => m.Name == parts[1] && m.GetParameters ().Length == (arg == null ? 0 : 1));
 		if (!target || method == null) return false;
