@@ -1,6 +1,7 @@
 // Shared start for the tests: a fresh game at "0_Menu" through the host's own scenes and commands.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +11,19 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly List<string> logs = new List<string> ();
 	readonly List<string> errors = new List<string> ();
+	// The game's state as a new player starts it.
+	static readonly Dictionary<FieldInfo, object> start = new Dictionary<FieldInfo, object> ();
+
+	static GameTest ()
+	{
+		foreach (FieldInfo f in typeof (StaticVariables).GetFields ())
+			start[f] = f.FieldType == typeof (List<int>) ? new List<int> ((List<int>)f.GetValue (null)) : f.GetValue (null);
+	}
 
 	protected GameTest ()
 	{
-		typeof (StaticVariables).TypeInitializer.Invoke (null, null);
+		foreach (FieldInfo f in typeof (StaticVariables).GetFields ())
+			f.SetValue (null, f.FieldType == typeof (List<int>) ? new List<int> ((List<int>)start[f]) : start[f]);
 		AdManager.StorePaid = false;
 		UnityEngine.Random.InitState (7);
 		Application.logMessageReceived += Log;
