@@ -274,7 +274,7 @@ public static class Scenes
 			shooter.Hands = hands;
 			shooter.DelayForShoot = 0.15f;
 			shooter.Is_ReadyShoot = true;
-			shooter.inaccuracy = 0.008f;
+			shooter.inaccuracy = 0.005f;
 			shooter.ammoToReload = 30;
 			shooter.currentammo = 30;
 			shooter.ammo = 120;

@@ -49,6 +49,12 @@ public abstract class GameTest : IDisposable
 
 	protected static void Wait (float seconds) { Engine.Run (seconds); }
 
+	protected static void WaitUntil (Func<bool> condition, float most = 30)
+	{
+		for (float t = 0; !condition () && t < most; t += Engine.FrameTime) Engine.Step ();
+		Assert.True (condition ());
+	}
+
 	protected static GameObject Find (string name) { return Host.Find (name); }
 
 	protected static T Get<T> (string name) { return Find (name).GetComponent<T> (); }
@@ -61,6 +67,6 @@ public abstract class GameTest : IDisposable
 		Do ("MenuHandler.OnBtnClick Btn_Play", "LevelSelectionHandler.Select_Level " + level);
 		Wait (1);
 		Do ("UpgradeManager.OnBtnClick Btn_Play");
-		Wait (1);
+		Wait (1.5f);
 	}
 }

@@ -30,13 +30,15 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.AI
 {
-	// Moves its transform straight to the destination at speed; Stop holds it there.
+	// Moves its transform straight to the destination at speed over flat ground (its height stays);
+	// Stop holds it there.
 	public class NavMeshAgent : Behaviour, NavMeshAgentTick
 	{
 		public float speed = 3.5f;
 		bool hasPath, stopped;
 		Vector3 destination;
-		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, destination) : 0; } }
+		Vector3 Target { get { return new Vector3 (destination.x, transform.position.y, destination.z); } }
+		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, Target) : 0; } }
 		public bool SetDestination (Vector3 target)
 		{
 			destination = target;
@@ -46,7 +48,7 @@ namespace UnityEngine.AI
 		public void Stop () { stopped = true; }
 		void NavMeshAgentTick.Tick ()
 		{
-			if (hasPath && !stopped) transform.position = Vector3.MoveTowards (transform.position, destination, speed * Time.deltaTime);
+			if (hasPath && !stopped) transform.position = Vector3.MoveTowards (transform.position, Target, speed * Time.deltaTime);
 		}
 	}
 
