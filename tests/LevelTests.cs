@@ -268,4 +268,121 @@ public class LevelTests : GameTest
 		Wait (5);
 		Assert.False (chaser);
 	}
+
+	[Fact]
+	public void PlayerMovesByCameraYawJumpsAndAutoWalks ()
+	{
+		PlayLevel (2);
+		Transform controller = GameManager.mg_CurrentPlayer.transform.GetChild (0);
+		playercontroller player = controller.GetComponent<playercontroller> ();
+		Do ("aim Wall");
+		Vector3 start = controller.position, look = Camera.main.transform.forward;
+		Do ("axis Vertical 1");
+		Wait (1);
+		Do ("axis Vertical 0");
+		Vector3 moved = controller.position - start;
+		Assert.InRange (moved.magnitude, 3.5f, 4.2f);
+		Assert.Equal (new Vector3 (look.x, 0, look.z).normalized, moved.normalized);
+		Assert.StartsWith ("Step_", player.myAudioSource.clip.name);
+		Do ("press Jump");
+		Assert.True (controller.position.y > 0);
+		Do ("release Jump");
+		Wait (1);
+		Assert.Equal (0, controller.position.y);
+
+		Do ("aim Zombie_1_Head", "GameManager.CheckFire true", "GameManager.CheckFire false");
+		Wait (0.3f);
+		Do ("aim Zombie_2_Head", "GameManager.CheckFire true", "GameManager.CheckFire false");
+		Wait (1);
+		Assert.True (player.mb_AutoMove);
+		Assert.InRange (GameManager.mg_CurrentPlayer.transform.position.z, 1, 7);
+		Wait (2);
+		Assert.False (player.mb_AutoMove);
+		Assert.Equal (Find ("PlayerPos").transform.position, GameManager.mg_CurrentPlayer.transform.position);
+	}
+
+	[Fact]
+	public void XRayRunsOnAGaugeOverHalf ()
+	{
+		StaticVariables.strUnlockedSnipers = "11000";
+		StaticVariables.mi_Selected_Sniper = 2;
+		PlayLevel (4);
+		Image gauge = Get<Image> ("im_XRayFill");
+		CameraFilterPack_Colors_Adjust_ColorRGB filter = Camera.main.GetComponent<CameraFilterPack_Colors_Adjust_ColorRGB> ();
+		Do ("InGameUIHandler.OnBtnClick Btn_XRay");
+		Assert.True (GameManager._instance.mb_XRayOn && filter.enabled);
+		Assert.False (Shown ("XRayTutorial"));
+		Wait (8);
+		Assert.InRange (gauge.fillAmount, 0.58f, 0.62f);
+		Do ("InGameUIHandler.OnBtnClick Btn_XRay");
+		Assert.False (GameManager._instance.mb_XRayOn || filter.enabled);
+		float left = gauge.fillAmount;
+		Wait (1);
+		Assert.Equal (left, gauge.fillAmount);
+		Do ("InGameUIHandler.OnBtnClick Btn_XRay");
+		Wait (20.1f);
+		Assert.False (GameManager._instance.mb_XRayOn || filter.enabled);
+		Wait (4);
+		Assert.InRange (gauge.fillAmount, 0.35f, 0.45f);
+		Do ("InGameUIHandler.OnBtnClick Btn_XRay");
+		Assert.False (GameManager._instance.mb_XRayOn);
+		Wait (6.5f);
+		Assert.Equal (1, gauge.fillAmount);
+	}
+
+	[Fact]
+	public void MinimapTurnsTheArrowAndPlacesMarkers ()
+	{
+		PlayLevel (1);
+		Do ("aim Wall");
+		Wait (0.1f);
+		Assert.Equal (360 - Camera.main.transform.eulerAngles.y, Find ("MapArrow").transform.rotation.eulerAngles.z, 1);
+		RectTransform marker = (RectTransform)Find ("Marker_Zombie_1").transform;
+		Vector3 offset = Find ("Zombie_1").transform.position - Camera.main.transform.position;
+		Assert.Equal (offset.x * 2, marker.anchoredPosition.x, 1);
+		Assert.Equal (offset.z * 2, marker.anchoredPosition.y, 1);
+		Find ("Zombie_2").transform.position = Camera.main.transform.position + new Vector3 (300, 0, 0);
+		Wait (0.02f);
+		Assert.Equal (100, Find ("Marker_Zombie_2").GetComponent<RectTransform> ().anchoredPosition.x, 1);
+		Shoot ("Zombie_1_Head");
+		Wait (2);
+		Assert.False (marker.gameObject.activeSelf);
+		Wait (5);
+		Assert.False (marker);
+	}
+
+	[Fact]
+	public void LevelManagerTestModeForcesItsLevel ()
+	{
+		Engine.LoadScene ("ZombieTheme_1");
+		LevelManager._instance.Is_Test = true;
+		LevelManager._instance.mi_SelectedLevel = 2;
+		Wait (0.1f);
+		Assert.Equal (2, StaticVariables.mi_CurrentLevel);
+		Assert.Equal (2, StaticVariables.mi_Guntype);
+		Assert.True (Shown ("Assault_1") && Shown ("Level_2") && !Shown ("Level_1"));
+	}
+
+	[Fact]
+	public void InLevelLabelsShowAndClear ()
+	{
+		PlayLevel (1);
+		Text shot = Get<Text> ("Text_ShotName");
+		Do ("InGameUIHandler.Show_ShotName HeadShot");
+		Assert.Equal ("HeadShot", shot.text);
+		Wait (0.5f);
+		Assert.True (shot.transform.localPosition.y > 20);
+		Wait (0.6f);
+		Assert.Equal ("", shot.text);
+		Assert.Equal (Vector3.zero, shot.transform.localPosition);
+		Do ("InGameUIHandler.Show_Scratch");
+		Assert.StartsWith ("Scratch_", Get<Image> ("im_Scratch").sprite.name);
+		Wait (1);
+		Assert.Equal (1, Get<Image> ("im_Scratch").fillAmount);
+		Do ("InGameUIHandler.DisplayName Hunter");
+		Assert.Equal ("Hunter", Get<Text> ("Text_DisplayName").text);
+		Assert.True (Shown ("SniperTutorial"));
+		Do ("GameManager.CheckFire true");
+		Assert.False (Shown ("SniperTutorial"));
+	}
 }
