@@ -68,7 +68,6 @@ namespace UnityEngine
 			Application.Raise (text, type);
 		}
 		public static void Log (object message) { Write (message, LogType.Log); }
-		public static void LogWarning (object message) { Write (message, LogType.Warning); }
 		public static void LogError (object message) { Write (message, LogType.Error); }
 		public static void LogException (Exception exception) { Write (exception, LogType.Exception); }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
@@ -147,7 +146,6 @@ namespace UnityEngine
 		public void SetFloat (string name, float value, float dampTime, float deltaTime) { parameters[name] = value; }
 		public void SetInteger (string name, int value) { parameters[name] = value; }
 		public int GetInteger (string name) { object v; return parameters.TryGetValue (name, out v) ? (int)v : 0; }
-		public bool GetBool (string name) { object v; return parameters.TryGetValue (name, out v) && (bool)v; }
 		public void SetTrigger (string name) { parameters[name] = true; }
 	}
 
@@ -224,10 +222,10 @@ namespace UnityEngine
 	{
 		public bool isKinematic;
 		public float mass = 1;
-		public Vector3 velocity, angularVelocity;
+		public Vector3 velocity;
 		public void AddForce (Vector3 force) { if (!isKinematic) velocity += force / mass; }
 		public void AddRelativeForce (float x, float y, float z) { AddForce (transform.rotation * new Vector3 (x, y, z)); }
-		public void AddRelativeTorque (float x, float y, float z) { if (!isKinematic) angularVelocity += transform.rotation * new Vector3 (x, y, z) / mass; }
+		public void AddRelativeTorque (float x, float y, float z) { }
 	}
 
 	public class Collision { }
@@ -293,9 +291,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
-		public Shader shader;
 		public Texture mainTexture;
-		public Material (Shader shader) { this.shader = shader; }
+		public Material (Shader shader) { }
 		public void SetFloat (string name, float value) { values[name] = value; }
 		public void SetColor (string name, Color value) { values[name] = value; }
 		public void SetVector (string name, Vector4 value) { values[name] = value; }
@@ -315,8 +312,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public int particleCount;
-		public void Emit (int count) { particleCount += count; }
+		public void Emit (int count) { }
 	}
 
 	public class CanvasGroup : Behaviour

@@ -115,11 +115,6 @@ namespace UnityEngine
 				if (!c.destroyed && c is T) found.Add ((T)(object)c);
 			foreach (Transform child in transform.children) child._go.Collect (found, includeInactive);
 		}
-		public T GetComponentInChildren<T> ()
-		{
-			T[] all = GetComponentsInChildren<T> ();
-			return all.Length > 0 ? all[0] : default (T);
-		}
 
 		public void SendMessage (string methodName) { Engine.SendMessage (this, methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage (string methodName, object value) { Engine.SendMessage (this, methodName, value, SendMessageOptions.RequireReceiver); }
@@ -138,7 +133,6 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return _go.GetComponent (type); }
 		public T GetComponent<T> () { return _go.GetComponent<T> (); }
 		public T GetComponentInParent<T> () { return _go.GetComponentInParent<T> (); }
-		public T GetComponentInChildren<T> () { return _go.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return _go.GetComponentsInChildren<T> (includeInactive); }
 		public void SendMessage (string methodName, SendMessageOptions options) { _go.SendMessage (methodName, null, options); }
 		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage (methodName, value, options); }

@@ -376,7 +376,7 @@ namespace UnityEngine
 		#region Serializer and Instantiate
 		static bool Serialized (FieldInfo f)
 		{
-			return f.IsPublic && !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized;
+			return f.IsPublic && !f.IsStatic && !f.IsInitOnly;
 		}
 
 		static bool IsSerializableClass (Type t)
