@@ -183,8 +183,7 @@ namespace UnityEngine
 				if (!mb.started)
 				{
 					mb.started = true;
-					IEnumerator routine = Call (mb, "Start", null) as IEnumerator;
-					if (routine != null) StartCoroutine (mb, routine);
+					Call (mb, "Start", null);
 				}
 				if (mb.isActiveAndEnabled && !mb.destroyed) Call (mb, message, null);
 			}
@@ -324,7 +323,6 @@ namespace UnityEngine
 			c.frame = FrameCount;
 			c.waitUntil = -1;
 			c.waitFixed = false;
-			c.waitFor = null;
 			while (c.stack.Count > 0)
 			{
 				IEnumerator top = c.stack.Peek ();
@@ -349,7 +347,6 @@ namespace UnityEngine
 				}
 				if (y is WaitForSeconds) c.waitUntil = Time.time + ((WaitForSeconds)y).seconds;
 				else if (y is WaitForFixedUpdate) c.waitFixed = true;
-				else if (y is Coroutine) c.waitFor = (Coroutine)y;
 				return;
 			}
 			c.done = true;
@@ -365,8 +362,7 @@ namespace UnityEngine
 					c.done = true;
 					continue;
 				}
-				if (c.frame >= FrameCount || c.waitFixed != fixedStep || (c.waitFor != null && !c.waitFor.done)
-					|| Time.time + Eps < c.waitUntil) continue;
+				if (c.frame >= FrameCount || c.waitFixed != fixedStep || Time.time + Eps < c.waitUntil) continue;
 				Advance (c);
 			}
 			coroutines.RemoveAll (c => c.done);
@@ -513,6 +509,5 @@ namespace UnityEngine
 		internal bool done, waitFixed;
 		internal float waitUntil;
 		internal int frame;
-		internal Coroutine waitFor;
 	}
 }
