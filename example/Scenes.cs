@@ -259,67 +259,42 @@ public static class Scenes
 		Camera weaponCamera = Obj ("WeaponCamera", gun.transform, true, typeof (Camera)).GetComponent<Camera> ();
 		AudioSource[] sources = { gun.AddComponent<AudioSource> (), gun.AddComponent<AudioSource> () };
 		GameObject impact = Prefab ("BulletImpact"), blood = Prefab ("Blood");
-		if (assault)
-		{
-			GenericShooter_Assault shooter = gun.AddComponent<GenericShooter_Assault> ();
-			shooter.player = controller.transform;
-			shooter.weaponRoot = controller.weaponRoot;
-			shooter.rayfirer = rayFirer.transform;
-			shooter.muzzle = gun.transform.GetChild (1);
-			shooter.shell = shell;
-			shooter.myAudioSource = sources[0];
-			shooter.fireAudioSource = sources[1];
-			shooter.weaponcamera = weaponCamera;
-			shooter.GunMesh = meshes;
-			shooter.Hands = hands;
-			shooter.DelayForShoot = 0.15f;
-			shooter.Is_ReadyShoot = true;
-			shooter.inaccuracy = 0.005f;
-			shooter.ammoToReload = 30;
-			shooter.currentammo = 30;
-			shooter.ammo = 120;
-			Wire (shooter);
-			RayCastFire_Assault fire = rayFirer.AddComponent<RayCastFire_Assault> ();
-			fire.impactnormal = impact;
-			fire.BloodPart = blood;
-			Wire (fire);
-		}
-		else
+		// The two guns' scripts share these inspector fields.
+		dynamic shooter = assault ? gun.AddComponent<GenericShooter_Assault> () : (Component)gun.AddComponent<genericShooter> ();
+		shooter.player = controller.transform;
+		shooter.weaponRoot = controller.weaponRoot;
+		shooter.rayfirer = rayFirer.transform;
+		shooter.muzzle = gun.transform.GetChild (1);
+		shooter.shell = shell;
+		shooter.myAudioSource = sources[0];
+		shooter.fireAudioSource = sources[1];
+		shooter.weaponcamera = weaponCamera;
+		shooter.GunMesh = meshes;
+		shooter.Hands = hands;
+		shooter.Is_ReadyShoot = true;
+		shooter.inaccuracy = 0.005f;
+		shooter.DelayForShoot = assault ? 0.15f : 1;
+		shooter.ammoToReload = shooter.currentammo = assault ? 30 : 5;
+		shooter.ammo = assault ? 120 : 20;
+		if (!assault)
 		{
 			Animation animation = gun.AddComponent<Animation> ();
-			genericShooter shooter = gun.AddComponent<genericShooter> ();
-			shooter.player = controller.transform;
-			shooter.weaponRoot = controller.weaponRoot;
-			shooter.rayfirer = rayFirer.transform;
-			shooter.muzzle = gun.transform.GetChild (1);
-			shooter.shell = shell;
-			shooter.myAudioSource = sources[0];
-			shooter.fireAudioSource = sources[1];
-			shooter.weaponcamera = weaponCamera;
-			shooter.GunMesh = meshes;
-			shooter.Hands = hands;
 			shooter.fireAnim = new AnimationClip { name = "Fire", length = 0.6f };
 			shooter.reloadAnim = new AnimationClip { name = "Reload", length = 2 };
 			shooter.readyAnim = new AnimationClip { name = "Ready", length = 0.5f };
 			foreach (AnimationClip clip in new[] { shooter.fireAnim, shooter.reloadAnim, shooter.readyAnim }) animation.AddClip (clip, clip.name);
-			shooter.DelayForShoot = 1;
-			shooter.Is_ReadyShoot = true;
-			shooter.inaccuracy = 0.005f;
-			shooter.ammoToReload = 5;
-			shooter.currentammo = 5;
-			shooter.ammo = 20;
 			shooter.BulletPosition = Obj ("BulletPosition", gun.transform).transform;
 			shooter.CameraPosition = Many (2, i => Obj ("BulletCameraPoint_" + i, gun.transform).transform);
 			shooter.CameraPosition[1].localPosition = new Vector3 (2, 0, 0);
 			GameObject bullet = Prefab ("Bullet");
 			bullet.AddComponent<BulletControl> ();
 			shooter.Bullet = bullet;
-			Wire (shooter);
-			raycastfire fire = rayFirer.AddComponent<raycastfire> ();
-			fire.impactnormal = impact;
-			fire.BloodPart = blood;
-			Wire (fire);
 		}
+		Wire ((Component)shooter);
+		dynamic fire = assault ? rayFirer.AddComponent<RayCastFire_Assault> () : (Component)rayFirer.AddComponent<raycastfire> ();
+		fire.impactnormal = impact;
+		fire.BloodPart = blood;
+		Wire ((Component)fire);
 		return gun;
 	}
 

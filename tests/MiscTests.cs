@@ -32,20 +32,14 @@ public class MiscTests : GameTest
 		Wait (1);
 		Assert.Equal (before - 1, timer.TimeInSec, 1);
 		timer.TimeInSec = 65.3f;
-		Wait (0.02f);
-		Assert.Equal ("01:06", text.text);
-		timer.m_TimeFormat = TimerHandler.e_TimeFormat.SS;
-		Wait (0.02f);
-		Assert.Equal ("06", text.text);
-		timer.m_TimeFormat = TimerHandler.e_TimeFormat.SS_MS;
-		Wait (0.02f);
-		Assert.Matches ("^06:[0-9]+s$", text.text);
-		timer.m_TimeFormat = TimerHandler.e_TimeFormat.MM_SS_MS;
-		Wait (0.02f);
-		Assert.Matches ("^01:06:[0-9]+s$", text.text);
-		timer.m_TimeFormat = TimerHandler.e_TimeFormat.Auto;
-		Wait (0.02f);
-		Assert.Matches ("^01:06:[0-9]+s$", text.text);
+		foreach ((TimerHandler.e_TimeFormat format, string shown) in new[] {
+			(TimerHandler.e_TimeFormat.MM_SS, "^01:06$"), (TimerHandler.e_TimeFormat.SS, "^06$"), (TimerHandler.e_TimeFormat.SS_MS, "^06:[0-9]+s$"),
+			(TimerHandler.e_TimeFormat.MM_SS_MS, "^01:06:[0-9]+s$"), (TimerHandler.e_TimeFormat.Auto, "^01:06:[0-9]+s$") })
+		{
+			timer.m_TimeFormat = format;
+			Wait (0.02f);
+			Assert.Matches (shown, text.text);
+		}
 		timer.TimeInSec = 30.3f;
 		Wait (0.02f);
 		Assert.Matches ("^31:[0-9]+s$", text.text);
