@@ -229,6 +229,10 @@ public class LevelTests : GameTest
 		Assert.Equal (1, Time.timeScale);
 		Assert.True (Shown ("LevelFail"));
 		Assert.Equal (GameManager.e_GameState.LF, GameManager._instance.m_GameState);
+		Do ("InGameUIHandler.OnBtnClick Btn_Menu");
+		Wait (1);
+		Assert.Equal ("0_Menu", Engine.CurrentScene);
+		Assert.True (Shown ("MainPage") && !Shown ("LevelSelection"));
 	}
 
 	[Fact]
