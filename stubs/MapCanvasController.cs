@@ -25,11 +25,12 @@ public class MapCanvasController : MonoBehaviour
 		float radius = innerMap.getMapRadius ();
 		foreach (MapMarker marker in MapMarker.markers)
 		{
-			marker.Icon (markerGroup).gameObject.SetActive (marker.isActive && marker.enabled);
+			RectTransform icon = marker.Icon (markerGroup);
+			icon.gameObject.SetActive (marker.isActive && marker.enabled);
 			Vector3 offset = marker.transform.position - playerTransform.position;
 			Vector2 onMap = new Vector2 (offset.x, offset.z) * (radius / radarDistance);
 			if (onMap.magnitude > radius) onMap = onMap * (radius / onMap.magnitude);
-			marker.Icon (markerGroup).anchoredPosition = onMap;
+			icon.anchoredPosition = onMap;
 		}
 	}
 }
