@@ -211,12 +211,12 @@ public class UpgradeManager : MonoBehaviour {
 
 		case "Btn_PrevUpgrade":                                       //  To show Prev Upgrade
 			if (StaticVariables.mi_Guntype == 1) {
-				if (mi_GunID != 0) {
+				if (mi_GunID > 1) {
 					mi_GunID--;
 					SelectGun (mi_GunID);
 				}
 			} else {
-				if (mi_GunID != 0) {
+				if (mi_GunID > 1) {
 					mi_GunID--;
 					SelectGun (mi_GunID);
 				}

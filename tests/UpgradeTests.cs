@@ -36,7 +36,10 @@ public class UpgradeTests : GameTest
 		Next (1);
 		Assert.True (Shown ("SniperModel_2") && !Shown ("SniperModel_1") && Shown ("mg_BtnPrevS"));
 		Assert.True (Shown ("mg_BtnYoutube_S") && !Shown ("mg_BtnBuy_S"));
-		Next (3);
+		Do ("UpgradeManager.OnBtnClick Btn_PrevUpgrade", "UpgradeManager.OnBtnClick Btn_PrevUpgrade");
+		Wait (1);
+		Assert.True (Shown ("SniperModel_1") && !Shown ("mg_BtnPrevS"));
+		Next (4);
 		Assert.Equal ("Reaper", Get<Text> ("Text_SniperGunName").text);
 		Assert.True (Shown ("mg_BtnBuy_S") && !Shown ("mg_BtnNextS"));
 		Assert.Equal ("8000", Get<Text> ("Text_SniperCost").text);
