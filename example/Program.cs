@@ -14,6 +14,8 @@ public static class Host
 	public const float AttackCycle = 1.5f;
 	static readonly Dictionary<ZombieBehaviour, float> attacks = new Dictionary<ZombieBehaviour, float> ();
 	static readonly RenderTexture screen = new RenderTexture (1280, 720, 24);
+	// Called only by the store's paid answer (AdManager.BuyItem); no button sends them.
+	static readonly string[] storeOnly = { "LevelSelectionHandler.UnlockAllLvls", "UpgradeManager.UnlockAllUpgrades" };
 
 	public static void Start ()
 	{
@@ -103,7 +105,7 @@ public static class Host
 		string objectName = call.Contains (':') ? call.Substring (0, call.IndexOf (':')) : null;
 		string[] parts = call.Substring (call.IndexOf (':') + 1).Split ('.');
 		Type type = parts.Length == 2 ? typeof (GameManager).Assembly.GetType (parts[0]) : null;
-		if (type == null) return false;
+		if (type == null || Array.IndexOf (storeOnly, parts[0] + "." + parts[1]) >= 0) return false;
 		Component target = Engine.Objects.Where (go => objectName == null || go.name == objectName || go.transform.parent && go.transform.parent.name == objectName)
 			.OrderBy (go => go.activeInHierarchy ? 0 : 1).Select (go => go.GetComponent (type)).FirstOrDefault (c => c);
 		MethodInfo method = type.GetMethods ().FirstOrDefault (m => m.Name == parts[1] && m.GetParameters ().Length == (arg == null ? 0 : 1));

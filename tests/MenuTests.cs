@@ -126,6 +126,7 @@ public class MenuTests : GameTest
 		StaticVariables.mi_UnlockedLevels = 3;
 		Do ("MenuHandler.OnBtnClick Btn_Play", "LevelSelectionHandler.Select_Level 5");
 		Assert.Contains ("---- Store: buy item 2, not paid", logs);
+		Assert.False (Host.Do ("LevelSelectionHandler.UnlockAllLvls"));
 		Assert.Equal (3, StaticVariables.mi_UnlockedLevels);
 		AdManager.StorePaid = true;
 		Do ("LevelSelectionHandler.Select_Level 5");

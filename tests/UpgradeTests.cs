@@ -76,6 +76,8 @@ public class UpgradeTests : GameTest
 		Assert.Equal ("11100", StaticVariables.strUnlockedSnipers);
 		Assert.False (Shown ("mg_BtnYoutube_S"));
 
+		Assert.False (Host.Do ("UpgradeManager.UnlockAllUpgrades"));
+		Assert.Equal ("11100", StaticVariables.strUnlockedSnipers);
 		AdManager.StorePaid = true;
 		Next (2);
 		Do ("UpgradeManager.OnBtnClick Btn_Buy");
