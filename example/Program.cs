@@ -81,6 +81,14 @@ public static class Host
 			string[] axis = arg.Split (' ');
 			Engine.SetAxis (axis[0], float.Parse (axis[1], CultureInfo.InvariantCulture));
 			break;
+		case "slide":
+			// A finger drags a shown slider, within its range.
+			string[] slide = arg.Split (' ');
+			GameObject handle = Find (slide[0]);
+			Slider slider = handle ? handle.GetComponent<Slider> () : null;
+			if (!slider || !handle.activeInHierarchy) return false;
+			slider.value = Mathf.Clamp01 (float.Parse (slide[1], CultureInfo.InvariantCulture));
+			break;
 		case "aim":
 			GameObject target = Find (arg);
 			if (!target || !Camera.main) return false;
@@ -158,7 +166,7 @@ public static class Program
 {
 	public static void Main ()
 	{
-		Console.WriteLine ("Zombie shooter host. Lines: Type.Method [arg] | Object:Type.Method [arg] | press/release KEY | axis NAME VALUE | aim OBJECT | add SCRIPT | wait SECONDS | quit");
+		Console.WriteLine ("Zombie shooter host. Lines: Type.Method [arg] | Object:Type.Method [arg] | press/release KEY | axis NAME VALUE | slide SLIDER VALUE | aim OBJECT | add SCRIPT | wait SECONDS | quit");
 		Host.Start ();
 		Console.WriteLine ("== scene " + Engine.CurrentScene + " ==");
 		string line;

@@ -101,9 +101,11 @@ public class LevelTests : GameTest
 		Wait (1);
 		Shoot ("Wall");
 		Assert.Equal ("BulletShot", Find ("Wall").transform.GetChild (0).name);
-		Get<Slider> ("ZoomSliderPanel").value = 1;
+		Do ("slide ZoomSliderPanel 1");
 		Wait (0.2f);
 		Assert.True (genericShooter.myScript.Is_ZoomMode && Shown ("Scope"));
+		Do ("slide ZoomSliderPanel 0.5");
+		Assert.False (genericShooter.myScript.Is_ZoomMode);
 		Assert.Equal (1, genericShooter.myScript.currentammo);
 		Wait (1.2f);
 		Shoot ("Wall");

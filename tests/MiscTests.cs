@@ -105,7 +105,7 @@ public class MiscTests : GameTest
 		Do ("aim Wall");
 		Assert.Equal (15, Math.Abs (sway.Ytilt));
 		Assert.NotEqual (rest.eulerAngles, sway.transform.localRotation.eulerAngles);
-		Get<Slider> ("ZoomSliderPanel").value = 1;
+		Do ("slide ZoomSliderPanel 1");
 		Wait (0.1f);
 		Do ("aim Barrel");
 		Assert.Equal (2.5f, Math.Abs (sway.Ytilt));
