@@ -16,6 +16,8 @@ public static class Host
 	static readonly RenderTexture screen = new RenderTexture (1280, 720, 24);
 	// Called only by the store's paid answer (AdManager.BuyItem); no button sends them.
 	static readonly string[] storeOnly = { "LevelSelectionHandler.UnlockAllLvls", "UpgradeManager.UnlockAllUpgrades" };
+	// The screen of the newest scene as it was built.
+	public static Dictionary<GameObject, string> Opened;
 
 	public static void Start ()
 	{
@@ -146,10 +148,11 @@ public static class Host
 
 	public static void PrintChanges (Dictionary<GameObject, string> before, string scene)
 	{
+		// A new scene: what its scripts changed since it was built.
 		if (Engine.CurrentScene != scene)
 		{
 			Console.WriteLine ("== scene " + Engine.CurrentScene + " ==");
-			return;
+			before = Opened;
 		}
 		foreach (KeyValuePair<GameObject, string> now in Screen ())
 		{

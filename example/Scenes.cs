@@ -11,11 +11,17 @@ public static class Scenes
 {
 	public static void Register ()
 	{
-		Engine.RegisterScene ("0_Menu", Menu);
-		Engine.RegisterScene ("LoadingScene", () => Wire (Obj ("Loading").AddComponent<LoadingHandler> ()));
-		Engine.RegisterScene ("Upgrade", Upgrade);
-		Engine.RegisterScene ("ZombieTheme_1", Level);
-		Engine.RegisterScene ("ZombieTheme_2", Level);
+		Register ("0_Menu", Menu);
+		Register ("LoadingScene", () => Wire (Obj ("Loading").AddComponent<LoadingHandler> ()));
+		Register ("Upgrade", Upgrade);
+		Register ("ZombieTheme_1", Level);
+		Register ("ZombieTheme_2", Level);
+	}
+
+	// The host keeps the screen as the scene file builds it, before any script runs.
+	static void Register (string name, Action build)
+	{
+		Engine.RegisterScene (name, () => { build (); Host.Opened = Host.Screen (); });
 	}
 
 	#region Helpers
@@ -228,7 +234,8 @@ public static class Scenes
 		game.mlist_LevelObjectives = new List<GameObject> (Many (15, i => UI ("Objective_" + (i + 1), ui.mg_Objective.transform, false)));
 		game.mg_MiniMap = miniMap;
 		game.spr_Scopes = Many (5, i => Named<Sprite> ("Scope_" + (i + 1)));
-		Wire (game);
+		// GameManager only ever shows the X-ray button, so the scene starts it hidden.
+		Wire (game).mg_BtnXRay.SetActive (false);
 	}
 
 	// A player: the root (child of Snipers or Assaults), its controller at child 0 with the main

@@ -55,6 +55,9 @@ public class LevelTests : GameTest
 		Do ("InGameUIHandler.OnBtnClick Btn_SniperTuto");
 		Assert.False (Shown ("SniperTutorial"));
 		Host.Start ();
+		PlayLevel (4);
+		Assert.False (Shown ("mg_BtnXRay") || Shown ("XRayTutorial"));
+		Host.Start ();
 		PlayLevel (2);
 		Assert.True (Shown ("AssaultTutorial") && Shown ("mg_BtnReload"));
 		Host.Start ();
