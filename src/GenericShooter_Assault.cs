@@ -381,10 +381,11 @@ public class GenericShooter_Assault : MonoBehaviour
 
 
         // Because the min argument equals the value, this yields the smaller of ammoToReload and
-        // ammo. For example, ammoToReload 20 with ammo 12 gives 12, and ammo then drops to 0. The
+        // the rounds left in clip and reserve together. The reserve gives only what the clip lacks:
+        // ammoToReload 20 with 5 in the clip and ammo 12 gives 17, and ammo then drops to 0. The
         // lowered value is kept for later reloads.
-        ammoToReload  = Mathf.Clamp(ammoToReload, ammoToReload, ammo);
-        ammo -= ammoToReload;
+        ammoToReload  = Mathf.Clamp(ammoToReload, ammoToReload, ammo + currentammo);
+        ammo -= ammoToReload - currentammo;
 
         if(currentammo != ammoToReload)
         {

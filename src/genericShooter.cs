@@ -386,12 +386,13 @@ public class genericShooter : MonoBehaviour {
 			
 			GetComponent<Animation> ().Play (reloadAnim.name);
 
-			// Clamp with min equal to the value itself returns ammoToReload unless the reserve is
-			// smaller, so the last reload takes only what remains.
-			ammoToReload = Mathf.Clamp(ammoToReload , ammoToReload, ammo);
+			// Clamp with min equal to the value itself returns ammoToReload unless clip and reserve
+			// together hold less, so the reserve gives only what the clip lacks and the last reload
+			// takes only what remains.
+			ammoToReload = Mathf.Clamp(ammoToReload , ammoToReload, ammo + currentammo);
 
-			ammo -= ammoToReload;
-			currentammo += ammoToReload;
+			ammo -= ammoToReload - currentammo;
+			currentammo = ammoToReload;
 		}
 	}
 

@@ -147,14 +147,15 @@ public class LevelTests : GameTest
 		Wait (0.5f);
 		Assert.False (Shown ("PointerOnScreen"));
 		Assert.True (Camera.main.fieldOfView < 55);
-		Do ("InGameUIHandler.OnBtnClick Btn_AssaultReload");
+		int left = gun.currentammo;
+		Do ("InGameUIHandler.OnBtnClick Btn_AssaultReload", "InGameUIHandler.OnBtnClick Btn_AssaultReload");
 		Assert.Equal ("30 / 30", Get<Text> ("Text_BulletCount").text);
-		Assert.Equal (90, gun.ammo);
+		Assert.Equal (90 + left, gun.ammo);
 		Wait (2);
 		gun.currentammo = 0;
 		Wait (0.1f);
 		Assert.Equal (30, gun.currentammo);
-		Assert.Equal (60, gun.ammo);
+		Assert.Equal (60 + left, gun.ammo);
 	}
 
 	[Fact]

@@ -39,6 +39,9 @@ public class RulesTests : GameTest
 		Assert.Equal (12, assault.currentammo);
 		Assert.Equal (0, assault.ammo);
 		Assert.Equal ("12 / 12", Get<Text> ("Text_BulletCount").text);
+		assault.currentammo = 10;
+		Do ("InGameUIHandler.OnBtnClick Btn_AssaultReload");
+		Assert.Equal (10, assault.currentammo);
 	}
 
 	[Fact]
