@@ -205,7 +205,7 @@ public class GenericShooter_Assault : MonoBehaviour
 		}
         // Held trigger input repeats only after OnShoot re-arms Is_ReadyShoot, DelayForShoot
         // seconds after each shot.
-        if (Is_Fire && Is_ReadyShoot == true)
+        if (Is_Fire && Is_ReadyShoot == true && canfire)
         {
             fire();
         }

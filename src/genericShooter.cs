@@ -199,6 +199,7 @@ public class genericShooter : MonoBehaviour {
 			}
 			else 
 			{
+				canfire = false;
 				if(isBulletMoving == false)
 				{
 					reload ();
@@ -214,7 +215,7 @@ public class genericShooter : MonoBehaviour {
 			fire ();
 		}
 
-		if(Is_Fire && Is_ReadyShoot)
+		if(Is_Fire && Is_ReadyShoot && canfire)
 		{
 			fire();
 		}
