@@ -52,8 +52,7 @@ public class LevelDetails : MonoBehaviour {
 	}
 
 	public void SelectLevel(){
-		// Locked levels change neither the current level nor the highlight, but the gun-type
-		// checks below still run.
+		// Locked levels change neither the current level, the highlight nor the gun type.
 		if (mi_LevelNum <= StaticVariables.mi_UnlockedLevels) {
 			StaticVariables.mi_CurrentLevel = mi_LevelNum;
 			Call_DetailsPanel();
@@ -63,6 +62,7 @@ public class LevelDetails : MonoBehaviour {
 			GetComponent<Animator> ().enabled = true;
 		} else {
 			Debug.Log("---- Call Inapp");
+			return;
 		}
 
 		if (StaticVariables._iSniperLevels.Contains(mi_LevelNum)) {

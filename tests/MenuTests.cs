@@ -165,7 +165,7 @@ public class MenuTests : GameTest
 			Assert.Equal (animator.transform.parent.name == "Level_2", animator.enabled);
 		Do ("Level_9:LevelDetails.SelectLevel");
 		Assert.Equal (2, StaticVariables.mi_CurrentLevel);
-		Assert.Equal (1, StaticVariables.mi_Guntype);
+		Assert.Equal (2, StaticVariables.mi_Guntype);
 		Assert.Equal ("Mission 2", Get<Text> ("Text_LevelNum").text);
 	}
 }
