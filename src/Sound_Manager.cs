@@ -26,8 +26,13 @@ public class Sound_Manager : MonoBehaviour {
 
 	void Awake()
 	{
+		// Kept alive across scene loads; the copy in a scene loaded again removes itself.
+		if (_instance && _instance != this)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		_instance = this;
-		// Kept alive across scene loads, and each Awake overwrites _instance with the newest copy.
 		DontDestroyOnLoad (this);
 
 		// Children are collected in order so Stop_AllSounds reaches every child source.

@@ -18,6 +18,10 @@ public class MenuTests : GameTest
 		Assert.Equal ("Upgrade", Engine.CurrentScene);
 		Assert.True (sound && Sound_Manager._instance == sound);
 		Assert.True (ads && AdManager.instance == ads);
+		Do ("UpgradeManager.OnBtnClick Btn_Back");
+		Wait (1);
+		Assert.Equal ("0_Menu", Engine.CurrentScene);
+		Assert.True (Sound_Manager._instance == sound);
 	}
 
 	[Fact]
