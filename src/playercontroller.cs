@@ -159,7 +159,7 @@ public class playercontroller : MonoBehaviour {
 				
 			}
 		}
-		else
+		else if (!isenabled)
 		{
 			controller.enabled = false;
 		}
