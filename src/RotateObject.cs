@@ -15,7 +15,7 @@ public class RotateObject : MonoBehaviour
 	{
 
 		// Spins about the object's own up axis; mb_ZAxis is not read here.
-		transform.Rotate(transform.up * RoteationSpeed * Time.deltaTime);
+		transform.Rotate(Vector3.up * RoteationSpeed * Time.deltaTime);
 
 	
 	}

@@ -58,8 +58,8 @@ public class TimerHandler : MonoBehaviour {
 			// Uses the rounded-up second, e.g. 61.2 s gives min 1 and Sec 2.
 			min = (Mathf.CeilToInt(TimeInSec) / 60 );
 			Sec = (Mathf.CeilToInt(TimeInSec) %60  );
-			// Takes the last two digits of the rounded-up milliseconds, e.g. 61.237 s gives 37.
-			MilliSec =(Mathf.CeilToInt(TimeInSec * 1000) %100);
+			// Takes the rounded-up hundredths of a second, e.g. 61.237 s gives 24.
+			MilliSec =(Mathf.CeilToInt(TimeInSec * 100) %100);
 			
 			Update_TimeText ();
 		} 
@@ -80,7 +80,7 @@ public class TimerHandler : MonoBehaviour {
 			
 			min = (Mathf.CeilToInt(TimeInSec) / 60 );
 			Sec = (Mathf.CeilToInt(TimeInSec) %60  );
-			MilliSec = (Mathf.CeilToInt(TimeInSec * 1000) %100);
+			MilliSec = (Mathf.CeilToInt(TimeInSec * 100) %100);
 			
 			Update_TimeText ();
 		} 

@@ -684,7 +684,7 @@ public class UpgradeManager : MonoBehaviour {
 		mg_ApprObj.SetActive (true);
 		// X starts at zero so the popup grows sideways to full width.
 		mg_ApprPopup.transform.localScale = new Vector3 (0, 1, 1);
-		iTween.ScaleTo (mg_ApprPopup.gameObject, iTween.Hash ("x", 1, "time", 0.25f, "Eastype", iTween.EaseType.easeOutElastic));
+		iTween.ScaleTo (mg_ApprPopup.gameObject, iTween.Hash ("x", 1, "time", 0.25f, "easetype", iTween.EaseType.easeOutElastic));
 	}
 
 	public void Disable_Appr () {

@@ -37,9 +37,8 @@ public class weaponSway : MonoBehaviour {
 		else
 			clamp = maxrotate;
 
-		// Euler angles wrap at 360, so crossing 0 gives a huge spike that the clamp below limits
-		// to the maximum tilt.
-		Vector3 deltaAngle = (myCamera.transform.eulerAngles - prevRotation) / Time.deltaTime;
+		// Euler angles wrap at 360, so each axis takes the shorter way round across 0.
+		Vector3 deltaAngle = new Vector3 (Mathf.DeltaAngle (prevRotation.x, myCamera.transform.eulerAngles.x), Mathf.DeltaAngle (prevRotation.y, myCamera.transform.eulerAngles.y), 0f) / Time.deltaTime;
 		prevRotation = myCamera.transform.eulerAngles;
 
 		Ytilt = deltaAngle.y / 20f;

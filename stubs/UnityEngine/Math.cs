@@ -159,6 +159,7 @@ namespace UnityEngine
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
+		public static float DeltaAngle (float current, float target) { float d = (target - current) % 360; return d > 180 ? d - 360 : d < -180 ? d + 360 : d; }
 	}
 
 	public static class Random
