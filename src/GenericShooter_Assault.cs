@@ -427,7 +427,7 @@ public class GenericShooter_Assault : MonoBehaviour
 	private IEnumerator ejectshell(float waitTime)
 	{
 		yield return new WaitForSeconds(waitTime);
-		var shellInstance = (GameObject)Instantiate(shell, shellPos.transform.position, shellPos.transform.rotation);
+		var shellInstance = Instantiate(shell, shellPos.transform.position, shellPos.transform.rotation);
 		shellInstance.GetComponent<Rigidbody>().AddRelativeForce(20.0f, 80.0f, 0.0f);
 		shellInstance.GetComponent<Rigidbody>().AddRelativeTorque(35.0f, 45.0f, 0.0f);
 

@@ -115,7 +115,7 @@ public class LevelSelectionHandler : MonoBehaviour {
 		// Scroll is moved only past the third level; e.g. 6 of 15 unlocked sets the bar to 0.4.
 		if(StaticVariables.mi_UnlockedLevels > 3)
 		{
-			scrollBar.value = (float)StaticVariables.mi_UnlockedLevels	/ (float) StaticVariables.mi_TotalLevels;
+			scrollBar.value = (float)StaticVariables.mi_UnlockedLevels	/ StaticVariables.mi_TotalLevels;
 		}
 	}
 	public void Select_Level(int _val)

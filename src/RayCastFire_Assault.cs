@@ -135,7 +135,7 @@ public class RayCastFire_Assault : MonoBehaviour
                 hit.transform.GetComponent<BarrelManager>().Call_Explosion();
             }
 			else if (hit.transform.tag == "Untagged"){
-				GameObject impactsh = (GameObject)Instantiate(impactnormal, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
+				GameObject impactsh = Instantiate(impactnormal, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
 
 				impactsh.transform.parent = hit.transform;
 

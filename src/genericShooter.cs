@@ -415,7 +415,7 @@ public class genericShooter : MonoBehaviour {
 	{
 
 		yield return new WaitForSeconds(waitTime);
-		var shellInstance = (GameObject) Instantiate(shell,shellPos.transform.position, shellPos.transform.rotation);
+		var shellInstance = Instantiate(shell,shellPos.transform.position, shellPos.transform.rotation);
 		shellInstance.GetComponent<Rigidbody>().AddRelativeForce(20f,80f,0f);
 		shellInstance.GetComponent<Rigidbody>().AddRelativeTorque(35f,45f,0f);
 	}
@@ -469,7 +469,7 @@ public class genericShooter : MonoBehaviour {
 		#region  Second Version
 		isBulletMoving = true;
 
-		GameObject obj_bullet = (GameObject)Instantiate(Bullet,BulletPosition.position,Quaternion.identity);
+		GameObject obj_bullet = Instantiate(Bullet,BulletPosition.position,Quaternion.identity);
 		obj_bullet.GetComponent<BulletControl>()._posToMove = posToMove;
 		obj_bullet.transform.parent = BulletPosition.transform.parent;
 		obj_bullet.GetComponent<BulletControl>()._BulletHitValue = 25;

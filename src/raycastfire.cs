@@ -120,7 +120,7 @@ public class raycastfire : MonoBehaviour {
 
 			else if (hit.transform.tag == "Untagged")
 			{
-				var hitObject = (GameObject)Instantiate(impactnormal, hit.point ,Quaternion.FromToRotation(Vector3.up, hit.normal));
+				var hitObject = Instantiate(impactnormal, hit.point ,Quaternion.FromToRotation(Vector3.up, hit.normal));
 				hitObject.transform.parent = hit.transform;
 				hitObject.transform.name = "BulletShot";
 
