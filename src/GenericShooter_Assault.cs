@@ -363,8 +363,6 @@ public class GenericShooter_Assault : MonoBehaviour
 
     public void reload()
     {
-        var time = audioTime;
-
         // Aiming and firing are blocked for 1.35 s. The clip mesh is hidden for 1.5 s.
         StartCoroutine("setreload", 1.35f);
         StartCoroutine ("deactivateShell", 1.5f);
@@ -372,7 +370,7 @@ public class GenericShooter_Assault : MonoBehaviour
         myAudioSource.clip = reloadSound;
         myAudioSource.loop = false;
         myAudioSource.volume = 1.0f;
-        myAudioSource.time = time;
+        myAudioSource.time = audioTime;
         myAudioSource.Play();
         GetComponent<Animator>().SetInteger("AnimCount", 2);
         // The reload animation state 3 starts at 0.75 s and returns to 0 at 1.75 s, so firing

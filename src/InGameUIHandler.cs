@@ -362,8 +362,7 @@ public class InGameUIHandler : MonoBehaviour {
 	}
 	public void Show_Scratch(){
 		// The int Range excludes the maximum, so every index is valid.
-		int _iRange = UnityEngine.Random.Range(0,(spr_scratches.Length));
-		im_Scratch.sprite = spr_scratches[_iRange];
+		im_Scratch.sprite = spr_scratches[Random.Range(0,spr_scratches.Length)];
 		iTween.ValueTo(im_Scratch.gameObject,iTween.Hash("from",0,"to",1,"Time",0.75f,"easetype",iTween.EaseType.linear,
 		                                                 "OnUpdate","FillScratch","OnCompleteTarget",this.gameObject,"onupdatetarget",this.gameObject));
 	}

@@ -367,8 +367,6 @@ public class genericShooter : MonoBehaviour {
 		if (!GetComponent<Animation>().isPlaying && canreload)
 		{
 
-			float tempAudioTime = this.audioTime;
-			
 			// Example: a 2 s clip at frame 0.25 gives relTime 0.5, so the reload lock lasts 1.5 s
 			// and the clip shell reappears after 0.5 s.
 			float relTime = GetComponent<Animation> () [reloadAnim.name].length * frame;
@@ -380,7 +378,7 @@ public class genericShooter : MonoBehaviour {
 			
 			myAudioSource.loop = false;
 			myAudioSource.volume = 1f;
-			myAudioSource.time = tempAudioTime;
+			myAudioSource.time = audioTime;
 			myAudioSource.Play ();
 			
 			GetComponent<Animation> () [reloadAnim.name].time = relTime;

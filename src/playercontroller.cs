@@ -178,10 +178,9 @@ public class playercontroller : MonoBehaviour {
 	/// </summary>
 	public void ApplyDamagetoPlayer()
 	{
-		float temp = 20;
 		if(mf_PlayerHealth > 0)
 		{
-			mf_PlayerHealth -= temp;
+			mf_PlayerHealth -= 20;
 		}
 		InGameUIHandler._instance.UpdatePlayerHealth(mf_PlayerHealth/100f);
 		if(mf_PlayerHealth <= 0)
