@@ -116,19 +116,19 @@ public class GenericShooter_Assault : MonoBehaviour
         
 		//FOV interpolation
 
-		var tfov = Mathf.Lerp(Camera.main.fieldOfView, nextField, Time.deltaTime * 5);
-		var sgtfov = Mathf.Lerp(weaponcamera.fieldOfView, weaponnextfield, Time.deltaTime*2);
+		var newfield = Mathf.Lerp(Camera.main.fieldOfView, nextField, Time.deltaTime * 5);
+		var newfieldweapon = Mathf.Lerp(weaponcamera.fieldOfView, weaponnextfield, Time.deltaTime*2);
 
-		Camera.main.fieldOfView = tfov;
-		weaponcamera.fieldOfView = sgtfov;
+		Camera.main.fieldOfView = newfield;
+		weaponcamera.fieldOfView = newfieldweapon;
 
-		var p = player.GetComponent<playercontroller>();
+		var playercontroller = player.GetComponent<playercontroller>();
 
-		var b = p.running;
+		var running = playercontroller.running;
 
 		// Sprinting blocks firing. The retract check below runs later, so it can still block fire
 		// even when not running.
-		if(b == true)
+		if(running == true)
 		{
 			Debug.Log ("RUN CONTROL");
 			canfire = false;
@@ -148,28 +148,28 @@ public class GenericShooter_Assault : MonoBehaviour
 		}
 
 		//adsControl
-		var a = GetComponent<weaponSway>();
+		var sway = GetComponent<weaponSway>();
 		if (Is_ZoomMode == true && canaim == true) {
 			inaccuracy = spreadAim;
-			a.doaim = true;
+			sway.doaim = true;
 			//Set Target localposition of aim inTmo view
 			transform.localPosition = Vector3.MoveTowards(transform.localPosition, aimposition, step*2.0f);
 			StartCoroutine (CamSwitching(false, true));
 
 			weaponnextfield = weaponaimFOV;
 			nextField = aimFOV;
-			p.canrun = false;
+			playercontroller.canrun = false;
 		} else {
 			//UnZoom Area
 			inaccuracy = spreadNormal;
-			a.doaim = false;
+			sway.doaim = false;
 			//Set Target localposition of aim inActive Tmo view
 			transform.localPosition = Vector3.MoveTowards(transform.localPosition, normalposition, step);
 			StartCoroutine (CamSwitching(true, false));
 
 			weaponnextfield = weaponnormalFOV;
 			nextField = normalFOV;
-			p.canrun = true;
+			playercontroller.canrun = true;
 		}
 
 
@@ -320,10 +320,10 @@ public class GenericShooter_Assault : MonoBehaviour
             Invoke("OnShoot", DelayForShoot);
             
        
-            var p = muzzle.GetComponentsInChildren<ParticleSystem>();
-            foreach (var e in p)
+            var emitter = muzzle.GetComponentsInChildren<ParticleSystem>();
+            foreach (var particle in emitter)
             {
-                e.Emit(1);
+                particle.Emit(1);
             }
             var rayfire = rayfirer.GetComponent<RayCastFire_Assault>();
             rayfire.SendMessage("fire", SendMessageOptions.DontRequireReceiver);

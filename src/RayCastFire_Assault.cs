@@ -100,10 +100,10 @@ public class RayCastFire_Assault : MonoBehaviour
 
 		// Each axis is offset by up to ±inaccuracy from the unit forward vector. An inaccuracy of
 		// 0.02 gives about ±1.15 degrees per axis. The Ray normalizes the result.
-		Vector3 m = direction + Random.Range(-inaccuracy, inaccuracy) * updirection
+		Vector3 spreaddirection = direction + Random.Range(-inaccuracy, inaccuracy) * updirection
 			+ Random.Range(-inaccuracy, inaccuracy) * rightdirection;
-		Debug.DrawRay (transform.position, m, Color.red);
-		Ray ray = new Ray (transform.position, m);
+		Debug.DrawRay (transform.position, spreaddirection, Color.red);
+		Ray ray = new Ray (transform.position, spreaddirection);
 		if (Physics.Raycast(ray, out hit, 500.0f))
 		{
             

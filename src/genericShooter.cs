@@ -477,8 +477,8 @@ public class genericShooter : MonoBehaviour {
 
 		CancelInvoke("OnShoot");
 		// Index 0 marks the left-side camera preset; any other index sets isRightplace.
-		int tempval = Random.Range(0,CameraPosition.Length);
-		if(tempval == 0)
+		int cameraIndex = Random.Range(0,CameraPosition.Length);
+		if(cameraIndex == 0)
 		{
 			isRightplace = false;
 		}
@@ -486,8 +486,8 @@ public class genericShooter : MonoBehaviour {
 		{
 			isRightplace = true;
 		}
-		CameraSmoothFollow._instance.transform.position = CameraPosition[tempval].position;
-		CameraSmoothFollow._instance.transform.rotation = CameraPosition[tempval].rotation;
+		CameraSmoothFollow._instance.transform.position = CameraPosition[cameraIndex].position;
+		CameraSmoothFollow._instance.transform.rotation = CameraPosition[cameraIndex].rotation;
 		CameraSmoothFollow._instance.transform.GetComponent<Camera>().fieldOfView = 15;
 		obj_BullettoFollow = obj_bullet;
 		if(CameraSmoothFollow._instance)
