@@ -49,8 +49,8 @@ public class InGameUIHandler : MonoBehaviour {
 	/// Runs as a coroutine; the delay uses scaled time, so it does not advance while Time.timeScale
 	/// is 0.
 	/// </summary>
-	public IEnumerator Show_UIObj(GameManager.e_GameState m_UIState, float _dely){
-		yield return new WaitForSeconds (_dely);
+	public IEnumerator Show_UIObj(GameManager.e_GameState m_UIState, float _delay){
+		yield return new WaitForSeconds (_delay);
 		switch (m_UIState) {
 		case GameManager.e_GameState.Objective:
 			mg_Objective.Call_TweenIn ();

@@ -118,7 +118,7 @@ public class UpgradeManager : MonoBehaviour {
 			StartCoroutine (Enable_UIObj (1));
 		}
 		// A one-second delay lets the page tween in before the gun appears.
-		StartCoroutine (Dispaly_Gun (1));
+		StartCoroutine (Display_Gun (1));
 
 		Check_BtnVisibility ();
 		AudioListener.volume = StaticVariables.iSoundStatus;
@@ -266,7 +266,7 @@ public class UpgradeManager : MonoBehaviour {
 				mi_GunID = StaticVariables.mi_Selected_Assault;
 				StartCoroutine (Enable_UIObj (1));
 			}
-			StartCoroutine (Dispaly_Gun (1));
+			StartCoroutine (Display_Gun (1));
 			break;
 
 		}
@@ -347,14 +347,14 @@ public class UpgradeManager : MonoBehaviour {
 	/// </summary>
 	public void SelectGun (int ID) {
 		mi_GunID = ID;
-		StartCoroutine (Dispaly_Gun (0.15f));
+		StartCoroutine (Display_Gun (0.15f));
 	}
 
 	/// <summary>
 	/// Shows the gun at mi_GunID after _delay seconds. Every gun of the current type is hidden and
 	/// scaled to zero first, so only the selected one is visible and it springs up from nothing.
 	/// </summary>
-	public IEnumerator Dispaly_Gun (float _delay) {
+	public IEnumerator Display_Gun (float _delay) {
 		yield return new WaitForSeconds (_delay);
 
 		// Arguements for To Display gun Model 
@@ -560,8 +560,8 @@ public class UpgradeManager : MonoBehaviour {
 				// changes and the others stay as they were.
 				strSnipers [mi_GunID - 1] = '1';
 				StaticVariables.strUnlockedSnipers = "";
-				foreach (char tempstr in strSnipers) {
-					StaticVariables.strUnlockedSnipers += tempstr.ToString ();
+				foreach (char gunflag in strSnipers) {
+					StaticVariables.strUnlockedSnipers += gunflag.ToString ();
 				}
 				if (Sound_Manager._instance) {
 					Sound_Manager._instance.Sound_GunUnlocked.Play ();
@@ -571,7 +571,7 @@ public class UpgradeManager : MonoBehaviour {
 				if (mg_WarnPanel.activeInHierarchy) {
 					mg_WarnPanel.SetActive (false);
 				}
-				Show_Appriciation ();
+				Show_Appreciation ();
 			} else {
 				Debug.Log ("----  Call Inapp Purchase");
 				if (AdManager.instance) {
@@ -585,8 +585,8 @@ public class UpgradeManager : MonoBehaviour {
 				char[] strAssaults = StaticVariables.strUnlockedAssaults.ToCharArray ();
 				strAssaults [mi_GunID - 1] = '1';
 				StaticVariables.strUnlockedAssaults = "";
-				foreach (char tempstr in strAssaults) {
-					StaticVariables.strUnlockedAssaults += tempstr.ToString ();
+				foreach (char gunflag in strAssaults) {
+					StaticVariables.strUnlockedAssaults += gunflag.ToString ();
 				}
 				if (Sound_Manager._instance) {
 					Sound_Manager._instance.Sound_GunUnlocked.Play ();
@@ -595,7 +595,7 @@ public class UpgradeManager : MonoBehaviour {
 				if (mg_WarnPanel.activeInHierarchy) {
 					mg_WarnPanel.SetActive (false);
 				}
-				Show_Appriciation ();
+				Show_Appreciation ();
 			} else {
 				Debug.Log ("----  Call Inapp Purchase");
 				if (AdManager.instance) {
@@ -615,8 +615,8 @@ public class UpgradeManager : MonoBehaviour {
 			char[] strSnipers = StaticVariables.strUnlockedSnipers.ToCharArray ();
 			strSnipers [1] = '1';
 			StaticVariables.strUnlockedSnipers = "";
-			foreach (char tempstr in strSnipers) {
-				StaticVariables.strUnlockedSnipers += tempstr.ToString ();
+			foreach (char gunflag in strSnipers) {
+				StaticVariables.strUnlockedSnipers += gunflag.ToString ();
 			}
 			if (mg_WarnPanel.activeInHierarchy) {
 				mg_WarnPanel.SetActive (false);
@@ -625,8 +625,8 @@ public class UpgradeManager : MonoBehaviour {
 			char[] strAssaults = StaticVariables.strUnlockedAssaults.ToCharArray ();
 			strAssaults [1] = '1';
 			StaticVariables.strUnlockedAssaults = "";
-			foreach (char tempstr in strAssaults) {
-				StaticVariables.strUnlockedAssaults += tempstr.ToString ();
+			foreach (char gunflag in strAssaults) {
+				StaticVariables.strUnlockedAssaults += gunflag.ToString ();
 			}
 			if (mg_WarnPanel.activeInHierarchy) {
 				mg_WarnPanel.SetActive (false);
@@ -680,7 +680,7 @@ public class UpgradeManager : MonoBehaviour {
 		}
 	}
 
-	void Show_Appriciation () {
+	void Show_Appreciation () {
 		mg_ApprObj.SetActive (true);
 		// X starts at zero so the popup grows sideways to full width.
 		mg_ApprPopup.transform.localScale = new Vector3 (0, 1, 1);
