@@ -175,7 +175,7 @@ public class GenericShooter_Assault : MonoBehaviour
 
 		// Empty clip: reload at once if reserve remains. Otherwise only the empty click plays, on
 		// a Fire1 press.
-		if(currentammo == 0 || currentammo <= 0) {
+		if(currentammo <= 0) {
 
 			if(ammo <= 0)
 			{

@@ -181,7 +181,7 @@ public class genericShooter : MonoBehaviour {
 	
 		// With the clip empty, reload runs automatically only when reserve ammo remains and no
 		// bullet camera is active.
-		if (currentammo == 0 || currentammo <= 0)
+		if (currentammo <= 0)
 		{
 
 			if (ammo <= 0)
@@ -464,7 +464,6 @@ public class genericShooter : MonoBehaviour {
 	public void CreateBullet(Vector3 posToMove)
 	{
 		
-		#region  Second Version
 		isBulletMoving = true;
 
 		GameObject obj_bullet = Instantiate(Bullet,BulletPosition.position,Quaternion.identity);
@@ -503,7 +502,6 @@ public class genericShooter : MonoBehaviour {
 		// After 0.75 s at slow speed the bullet is unparented and sped from 3 to 60 for the final
 		// approach.
 		Invoke ("SetToMoveCamera", 0.75f);
-		#endregion
 	}
 	void SetToMoveCamera()
 	{
